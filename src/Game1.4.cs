@@ -913,7 +913,7 @@ namespace Lodestar1000
 						// play into the menu.
 						for (int i = 0; i < simonArray.Length; i++)
 						{
-							simonArray[i].color = Color.TransparentBlack;
+							simonArray[i].color = Color.Transparent;
 						}
 
 						// Menu navigation is frozen while the storage warning flag is set.
@@ -1416,7 +1416,7 @@ namespace Lodestar1000
 						{
 							foreach (SimonButton item in simonArray)
 							{
-								item.color = Color.TransparentBlack;
+								item.color = Color.Transparent;
 							}
 						}
 
@@ -1438,7 +1438,7 @@ namespace Lodestar1000
 
 						if (changeCounter == simonArray[buttonNumber].buttonSpeed + 10)
 						{
-							simonArray[buttonNumber].color = Color.TransparentBlack;
+							simonArray[buttonNumber].color = Color.Transparent;
 						}
 
 						if (changeCounter >= simonArray[buttonNumber].buttonSpeed + 10 &&
@@ -1523,7 +1523,7 @@ namespace Lodestar1000
 
 							for (int i = 0; i < simonArray.Length; i++)
 							{
-								simonArray[i].color = Color.TransparentBlack;
+								simonArray[i].color = Color.Transparent;
 
 								/*	Code responsible for checking the face buttons and the
 									X, Y buttons on the gamepad 
@@ -1622,7 +1622,7 @@ namespace Lodestar1000
 
 						for (int i = 0; i < simonArray.Length; i++)
 						{
-							simonArray[i].color = Color.TransparentBlack;
+							simonArray[i].color = Color.Transparent;
 						}
 
 						// blipping is cleared by BlipUpwardsFade when the level-up effect ends.
@@ -1907,7 +1907,7 @@ namespace Lodestar1000
 
 						for (int i = 0; i < simonArray.Length; i++)
 						{
-							simonArray[i].color = Color.TransparentBlack;
+							simonArray[i].color = Color.Transparent;
 
 							/*	If the DPad or X/Y buttons, are pressed, then the robot's
 								mouth flaps, the button's appearance gets brighter,
@@ -2384,7 +2384,7 @@ namespace Lodestar1000
 
 						if (changeCounter == 8)
 						{
-							simonArray[autoCounter].color = Color.TransparentBlack;
+							simonArray[autoCounter].color = Color.Transparent;
 						}
 
 						if (changeCounter == 8)
@@ -2393,7 +2393,7 @@ namespace Lodestar1000
 
 							if (autoCounter > 0)
 							{
-								simonArray[autoCounter].color = Color.TransparentBlack;
+								simonArray[autoCounter].color = Color.Transparent;
 								autoCounter--;
 								state = GameState.InitialStrum;
 							}
@@ -2403,7 +2403,7 @@ namespace Lodestar1000
 								// again. GetReady is entered only if the arms are already at frame
 								// 0.
 								autoCounter = 15;
-								simonArray[autoCounter].color = Color.TransparentBlack;
+								simonArray[autoCounter].color = Color.Transparent;
 								changeCounter = 0;
 
 								if (robotLeftArm.textureIndex == 0)

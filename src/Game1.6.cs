@@ -21,7 +21,7 @@ namespace Lodestar1000
             // Every draw in this method sits inside this one Begin/End pair, so later Draw calls
             // paint over earlier ones. Dialog boxes, the pause box and alerts are drawn after
             // their backgrounds for that reason.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             //Important vector for score scaling
             float SCALE_X = (float)menuRectangle.Width / (float)menuBackground.Width;

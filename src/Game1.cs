@@ -305,10 +305,6 @@ namespace Lodestar1000
 
         #region GameState Enumeration
         /// <summary>
-        /// the game states -- GetPlayerInput is essentially the same as Pause
-        /// </summary>
-        private enum GameState { GetPlayerInput, StartGame, BeginLevelUp, LetSimon, LetPlayer, LevelUp, Lost, PrematureUnlock, GetPlayerInputOfIntroduction, Menu, Settings, InitialInstructions, ResetMenu, ResetConfirmation, Pause, PauseConfirmation, StorageWarningInMenuDuringIOOperation, StorageConfirmationBox, StorageWarningPauseScreen, NoPuchasePowerSigninBox, ExitConfirmation, RestartConfirmation, ExitGame, RestartGame, ExitGameConfirmation, Credits, FreeMode }
-        /// <summary>
         /// state of the game
         /// </summary>
         private GameState state;
@@ -513,11 +509,6 @@ namespace Lodestar1000
         Texture2D[] robotControllerTexture;
 
         /// <summary>
-        /// enumerated flag variables for controller current operation syncronization
-        /// </summary>
-        enum ControllerSection { PairOne, PairTwo, PairThree, PairFour, PairRepeat }
-
-        /// <summary>
         /// holds the flag enum as state changes during its iterations around the blipping state
         /// </summary>
         ControllerSection controllerSectionFlag;
@@ -664,6 +655,7 @@ namespace Lodestar1000
             // before Initialize runs. SignedInGamer and the purchase and trial checks depend on
             // it.
             Components.Add(new GamerServicesComponent(this));
+            Components.Add(new FPS(this));
 
             //set content/texture/graphical rendering of image
             graphics.PreferredBackBufferWidth = 1280;

@@ -85,7 +85,7 @@ namespace Lodestar1000
 
             texture = loadedTexture;
 
-            color = Color.TransparentBlack;
+            color = Color.Transparent;
 
             number = chosenNumber;
 
@@ -102,7 +102,7 @@ namespace Lodestar1000
 
             texture = loadedTexture;
 
-            color = Color.TransparentBlack;
+            color = Color.Transparent;
 
             number = chosenNumber;
 
@@ -121,7 +121,7 @@ namespace Lodestar1000
 
             texture = loadedTexture;
 
-            color = Color.TransparentBlack;
+            color = Color.Transparent;
 
             number = chosenNumber;
 
@@ -140,7 +140,7 @@ namespace Lodestar1000
 
             texture = loadedTexture;
 
-            color = Color.TransparentBlack;
+            color = Color.Transparent;
 
             number = chosenNumber;
 
