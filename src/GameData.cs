@@ -59,8 +59,9 @@ namespace Lodestar1000
 				string filePath = Path.Combine(container.Path, filename);
 
 				// Open the file - if the file that is requested doesn't exist
-				// then this call will create it automatically
-				FileStream file = File.Open(filePath, FileMode.OpenOrCreate);
+				// then this call will create it automatically, and an older, longer
+				// copy is cut off so no stale tail is left after the new data
+				FileStream file = File.Open(filePath, FileMode.Create);
 				try
 				{
 					// Create a serializer that can save our custom Game object

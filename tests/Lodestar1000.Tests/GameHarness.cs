@@ -126,6 +126,11 @@ namespace Lodestar1000.Tests
             return (T)Get(Game, field);
         }
 
+        public T Get<T>(object target, string field)
+        {
+            return (T)Get(target, field);
+        }
+
         public static object Get(object target, string field)
         {
             return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(target);
@@ -210,14 +215,23 @@ namespace Lodestar1000.Tests
         }
 
         /// <summary>
-        /// Moves the menu highlight down the given number of places.
+        /// Moves the menu highlight down the given number of places (up when negative).
         /// </summary>
         public static IEnumerable<object> Down(int places)
         {
-            for (int i = 0; i < places; i++)
+            for (int i = 0; i < Math.Abs(places); i++)
             {
-                foreach (var step in Press("DPadDown")) yield return step;
+                foreach (var step in Press(places > 0 ? "DPadDown" : "DPadUp")) yield return step;
             }
+        }
+
+        /// <summary>
+        /// From the menu's Play to the player's first turn.
+        /// </summary>
+        public IEnumerable<object> ToPlay()
+        {
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in UntilState("PlayerTurn", 20000)) yield return step;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Lodestar1000;
 using Xunit;
 using static Lodestar1000.Tests.GameHarness;
 
@@ -63,6 +64,204 @@ namespace Lodestar1000.Tests
             Assert.Equal(1, h.Get<int>("trackIndex"));
             Assert.Equal(10, h.Get<SimonButton[]>("simonArray")[0].buttonSpeed);
             Assert.Equal(5, h.Sequence.Count);
+        }
+
+        public static IEnumerable<object> PauseMenu(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in h.UntilState("PlayerTurn", 20000)) yield return step;
+            foreach (var step in Press("Start")) yield return step;
+            Assert.True(h.Get<bool>("paused"));
+            foreach (var step in Press("A")) yield return step;
+            Assert.False(h.Get<bool>("paused"));
+            foreach (var step in Frames(10)) yield return step;
+            foreach (var step in Press("Start")) yield return step;
+            foreach (var step in Down(1)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("HelpScreenInGame", h.State);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("PlayerTurn", h.State);
+            Assert.True(h.Get<bool>("paused"));
+            foreach (var step in Down(1)) yield return step;
+            VirtualPad.Hold("DPadLeft");
+            foreach (var step in Frames(100)) yield return step;
+            VirtualPad.Hold();
+            foreach (var step in Frames(3)) yield return step;
+            Assert.Equal(0.8f, h.Get<float>("musicVolume"), 2);
+            Assert.Equal("80%", h.Get<MenuButton[]>("pauseMenuButtons_Trial")[2].volumeString);
+            foreach (var step in Down(2)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.True(h.Get<bool>("exitMenuIsUp"));
+            foreach (var step in Press("A")) yield return step;
+            Assert.False(h.Get<bool>("exitMenuIsUp"));
+            Assert.True(h.Get<bool>("paused"));
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in Down(1)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+            Assert.False(h.Get<bool>("paused"));
+        }
+
+        public static IEnumerable<object> HelpAndBack(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Down(1)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("HelpScreen", h.State);
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("HelpScreen", h.State);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+        }
+
+        public static IEnumerable<object> FreePlayLocked(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Down(2)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("PrematureUnlock", h.State);
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("PrematureUnlock", h.State);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+        }
+
+        /// <summary>
+        /// Plays until a round of 16 unlocks free play, loses, plays free mode, and exits saving.
+        /// </summary>
+        public static IEnumerable<object> FreePlayUnlocked(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            while (h.Get<bool>("isFreeModeLocked"))
+            {
+                Assert.True(h.Sequence.Count <= 16);
+                foreach (var step in h.PlayRound()) yield return step;
+            }
+            Assert.Equal(16, h.Sequence.Count);
+            foreach (var step in h.AnswerWrong()) yield return step;
+            foreach (var step in h.UntilState("MenuScreen")) yield return step;
+            foreach (var step in Frames(25)) yield return step;
+            foreach (var step in Down(2)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in h.UntilState("FreeMode")) yield return step;
+            var simonArray = h.Get<SimonButton[]>("simonArray");
+            foreach (int item in new[] { 2, 6, 9, 15 })
+            {
+                VirtualPad.Hold(Inputs[item]);
+                foreach (var step in Frames(3)) yield return step;
+                Assert.Equal(Microsoft.Xna.Framework.Color.White, simonArray[item].color);
+                VirtualPad.Hold();
+                foreach (var step in Frames(3)) yield return step;
+            }
+            foreach (var step in Press("Back")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+            foreach (var step in Frames(25)) yield return step;
+            foreach (var step in Press("Back")) yield return step;
+            foreach (var step in Down(1)) yield return step;
+            VirtualPad.Hold("A");
+            foreach (var step in Frames(100)) yield return step;
+        }
+
+        public static IEnumerable<object> OptionsVolume(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Down(3)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("Settings", h.State);
+            VirtualPad.Hold("DPadLeft");
+            foreach (var step in Frames(250)) yield return step;
+            VirtualPad.Hold();
+            foreach (var step in Down(1)) yield return step;
+            VirtualPad.Hold("DPadRight");
+            foreach (var step in Frames(600)) yield return step;
+            VirtualPad.Hold();
+            foreach (var step in Frames(3)) yield return step;
+            Assert.Equal(0.5f, h.Get<float>("musicVolume"), 2);
+            Assert.Equal(2.0f, h.Get<float>("soundVolume"));
+            Assert.Equal("200%", h.Get<MenuButton[]>("settingsMenuButtons")[1].volumeString);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+        }
+
+        public static IEnumerable<object> ResetAndCredits(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Down(3)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in Down(2)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("Reset", h.State);
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("Settings", h.State);
+            Assert.Equal(0, h.Get<int>("myCurrentIndex"));
+            foreach (var step in Down(2)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in Down(1)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("ResetConfirmed", h.State);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("Settings", h.State);
+            foreach (var step in Down(3)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("Credits", h.State);
+            Assert.Equal("Loop_116", h.Get<Cue>("currentBackgroundSound").Name);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("Settings", h.State);
+            Assert.Equal("LodeStarMainMenu", h.Get<Cue>("currentBackgroundSound").Name);
+        }
+
+        public static IEnumerable<object> ExitConfirmed(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Press("Back")) yield return step;
+            Assert.Equal("ExitGame", h.State);
+            foreach (var step in Press("B")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+            foreach (var step in Press("Back")) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+            foreach (var step in Press("Back")) yield return step;
+            foreach (var step in Down(1)) yield return step;
+            VirtualPad.Hold("A");
+            foreach (var step in Frames(100)) yield return step;
+        }
+
+        public static IEnumerable<object> BuyStaysTrial(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            foreach (var step in Down(4)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            foreach (var step in Frames(5)) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+            Assert.True(Guide.IsTrialMode);
+            Assert.False(h.Get<bool>("gamePurchased"));
+            Assert.Equal(5, h.Get<MenuButton[]>("menuButtons").Length);
+            foreach (var step in Down(-4)) yield return step;
+            foreach (var step in h.ToPlay()) yield return step;
+            foreach (var step in Press("Start")) yield return step;
+            foreach (var step in Down(5)) yield return step;
+            foreach (var step in Press("A")) yield return step;
+            Assert.True(h.Get<bool>("paused"));
+            Assert.Equal(0, h.Get<int>("myCurrentIndex"));
+            Assert.True(Guide.IsTrialMode);
+        }
+
+        public static IEnumerable<object> SecondStart(GameHarness h)
+        {
+            foreach (var step in h.ToMenu()) yield return step;
+            Assert.Equal(1, h.Get<int>("highestScore"));
+            Assert.Equal(0.5f, h.Get<float>("musicVolume"), 2);
+            Assert.Equal("50%", h.Get<MenuButton[]>("settingsMenuButtons")[0].volumeString);
+        }
+
+        public static IEnumerable<object> FpsCounts(GameHarness h)
+        {
+            h.Draws = true;
+            foreach (var step in Frames(150)) yield return step;
+            var fps = h.Game.Components.OfType<FPS>().Single();
+            Assert.InRange(h.Get<int>(fps, "frameRate"), 1, 100000);
         }
     }
 }
