@@ -3,6 +3,9 @@ using System.Linq;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Lodestar1000;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 using static Lodestar1000.Tests.GameHarness;
 
@@ -262,6 +265,53 @@ namespace Lodestar1000.Tests
             foreach (var step in Frames(150)) yield return step;
             var fps = h.Game.Components.OfType<FPS>().Single();
             Assert.InRange(h.Get<int>(fps, "frameRate"), 1, 100000);
+        }
+
+        public static IEnumerable<object> Layouts(GameHarness h)
+        {
+            var device = h.Game.GraphicsDevice;
+            var box = new DialogBox(new Texture2D(device, 400, 300), new Rectangle(0, 0, 1280, 720), 1920, 100);
+            Assert.Equal(new Rectangle(507, 261, 266, 199), box.rectangle);
+
+            var button = new MenuButton(new Texture2D(device, 200, 100), new Texture2D(device, 200, 100), 10.5f, 20, new Rectangle(0, 0, 1280, 720), 1920);
+            Assert.Equal(new Rectangle(10, 20, 133, 66), button.rectangle);
+
+            var hint = new HintObject(new Texture2D(device, 100, 60), new Texture2D(device, 300, 300), new Rectangle(250, 200, 300, 300));
+            Assert.Equal(new Rectangle(350, 440, 100, 60), hint.rectangle);
+
+            var score = new Score(new Texture2D(device, 200, 50), new Texture2D(device, 1600, 900), new Rectangle(40, 10, 800, 450), 450, 800, 40, 10);
+            Assert.Equal(new Rectangle(60, 30, 100, 25), score.upperLeftRectangle);
+            Assert.Equal(new Rectangle(240, 10, 100, 25), score.upperMiddleRectangle);
+            Assert.Equal(new Rectangle(680, 30, 100, 25), score.upperRightRectangle);
+            Assert.Equal(new Rectangle(40, 410, 100, 25), score.lowerLeftRectangle);
+            Assert.Equal(new Rectangle(700, 410, 100, 25), score.lowerRightRectangle);
+            Assert.Equal(new Vector2(682, 422), score.lowScreenRightVector);
+            yield break;
+        }
+
+        public static IEnumerable<object> AudioValues(GameHarness h)
+        {
+            var category = h.Get<AudioCategory>("musicCategory");
+            var button = h.Get<MenuButton[]>("settingsMenuButtons")[0];
+            float volume = 0.9999f;
+            button.UpdateAudioValue(ref volume);
+            Assert.Equal("99%", button.volumeString);
+
+            volume = 1.999f;
+            var right = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, Buttons.DPadRight);
+            button.UpdateAudioInput(ref volume, category, right);
+            button.UpdateAudioInput(ref volume, category, right);
+            Assert.Equal(2.0f, volume);
+            Assert.Equal("200%", button.volumeString);
+
+            volume = 0.001f;
+            button.UpdateAudioInput(ref volume, category, new GamePadState(new Vector2(-0.6f, 0), Vector2.Zero, 0, 0, new Buttons[0]));
+            Assert.Equal(0.0f, volume);
+
+            volume = 1.0f;
+            button.UpdateAudioInput(ref volume, category, new GamePadState(new Vector2(-0.5f, 0), Vector2.Zero, 0, 0, new[] { Buttons.DPadLeft, Buttons.DPadRight }));
+            Assert.Equal(1.0f, volume);
+            yield break;
         }
     }
 }
