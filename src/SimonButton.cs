@@ -76,7 +76,7 @@ namespace Lodestar1000
         public int leftDPadCounter;
         
         /// <summary>
-        /// Every constructor starts the button invisible (TransparentBlack) and at slowSpeed. This
+        /// Every constructor starts the button invisible (Transparent) and at slowSpeed. This
         /// one sets no direction field, so each direction field keeps its first enum value.
         /// </summary>
         public SimonButton(Texture2D loadedTexture, float xLocation, float yLocation, int chosenNumber, Buttons myButton, string loadedSound)
