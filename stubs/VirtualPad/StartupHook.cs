@@ -92,7 +92,7 @@ public static class VirtualPad
     /// </summary>
     public static void WaitForSdl()
     {
-        while ((sdl = LoadedSdl()) == IntPtr.Zero || Export<WasInit>("SDL_WasInit")(SDL_INIT_GAMECONTROLLER) == 0)
+        while ((sdl == IntPtr.Zero && (sdl = LoadedSdl()) == IntPtr.Zero) || Export<WasInit>("SDL_WasInit")(SDL_INIT_GAMECONTROLLER) == 0)
         {
             Thread.Sleep(50);
         }
