@@ -19,7 +19,7 @@ namespace Microsoft.Xna.Framework.Storage
     {
         public StorageContainer(string titleName)
         {
-            Path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), titleName);
+            Path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), titleName);
             Directory.CreateDirectory(Path);
         }
 

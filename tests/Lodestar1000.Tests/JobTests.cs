@@ -19,6 +19,7 @@ namespace Lodestar1000.Tests
         [Fact]
         public void TitleClaimsPadLoadsStorageAndOpensMenu()
         {
+            Directory.Delete(root);
             Assert.Equal(0, RunGame(nameof(Scripts.TitleToMenu), root));
             Assert.Contains("<string>SecretLettuce</string>", Saved("highscores.lst"));
             Assert.Contains("<IsFreeModeLocked>true</IsFreeModeLocked>", Saved("gamedata.lst"));
