@@ -279,7 +279,7 @@ namespace Lodestar1000
             int height = width * robotMouthTexture[0].Height / robotMouthTexture[0].Width;
 
             int x = robotBody.rectangle.Center.X - width / 2;
-            int y = robotBody.rectangle.Top + robotBody.rectangle.Height * 346 / robotBody.texture.Width;
+            int y = robotBody.rectangle.Top + robotBody.rectangle.Height * 346 / robotBody.texture.Height;
 
             robotMouth = new SimonObject(robotBody, width, height,
                 x, y, 0, robotMouthTexture);
@@ -336,7 +336,7 @@ namespace Lodestar1000
             height = width * robotMouthTexture[0].Height / robotMouthTexture[0].Width;
 
             x = _robotBody.rectangle.Center.X - width / 2;
-            y = _robotBody.rectangle.Top + _robotBody.rectangle.Height * 346 / _robotBody.texture.Width;
+            y = _robotBody.rectangle.Top + _robotBody.rectangle.Height * 346 / _robotBody.texture.Height;
 
             _robotMouth = new SimonObject(_robotBody, width, height,
                 x, y, 0, robotMouthTexture);

@@ -284,7 +284,7 @@ namespace Lodestar1000
 									// UpdateAudioInput is run once per pad. This pushes the loaded
 									// volumes into the audio categories and the slider buttons.
 									// The trial and full pause menus keep their sliders at indices
-									// 1 and 2 here.
+									// 2 and 3.
 									for (int j = 0; j < 4; j++)
 									{
 										settingsMenuButtons[0].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, j]);
@@ -292,15 +292,15 @@ namespace Lodestar1000
 
 										if (Guide.IsTrialMode == false)
 										{
-											pauseMenuButtons[1].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, j]);
-											pauseMenuButtons[2].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, j]);
+											pauseMenuButtons[2].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, j]);
+											pauseMenuButtons[3].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, j]);
 										}
 										else
 										{
 											if (Guide.IsTrialMode == true)
 											{
-												pauseMenuButtons_Trial[1].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, j]);
-												pauseMenuButtons_Trial[2].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, j]);
+												pauseMenuButtons_Trial[2].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, j]);
+												pauseMenuButtons_Trial[3].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, j]);
 											}
 										}
 									}
@@ -346,7 +346,7 @@ namespace Lodestar1000
 
 						// The two confirmation choices are: 0 goes back to choose a device, and 1
 						// plays without saving, using default scores and volumes.
-						MenuSelection(storageConfirmationBoxButtons.Length, ref myCurrentIndex);
+						MenuSelection(storageConfirmationBoxButtons.Length - 1, ref myCurrentIndex);
 						ButtonHighlightSelect(storageConfirmationBoxButtons, ref myCurrentIndex);
 
 						for (int i = 0; i < 4; i++)
@@ -385,15 +385,15 @@ namespace Lodestar1000
 
 								if (Guide.IsTrialMode == false)
 								{
-									pauseMenuButtons[1].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
-									pauseMenuButtons[2].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
+									pauseMenuButtons[2].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
+									pauseMenuButtons[3].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
 								}
 								else
 								{
 									if (Guide.IsTrialMode == true)
 									{
-										pauseMenuButtons_Trial[1].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
-										pauseMenuButtons_Trial[2].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
+										pauseMenuButtons_Trial[2].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
+										pauseMenuButtons_Trial[3].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
 									}
 								}
 
@@ -534,20 +534,20 @@ namespace Lodestar1000
 									SignedInGamer requestingGamer = Gamer.SignedInGamers[(PlayerIndex)i];
 									// Only reached with the Guide hidden, which the sign-in branch
 									// above rules out when no gamer is on this pad.
-									result = Guide.BeginShowStorageDeviceSelector(requestingGamer.PlayerIndex, null, null);
+									result = Guide.BeginShowStorageDeviceSelector(requestingGamer.PlayerIndex, null, requestingGamer.PlayerIndex);
 								}
 							}
 
 							// This check is inside the per-pad loop, so the result is consumed by
-							// whichever pad index comes first once it is complete. gamer is then
-							// read for that index.
+							// whichever pad index comes first once it is complete. gamer is read
+							// for the pad that asked for the selector, kept as the result's state.
 							if (GameSaveRequested == true && result.IsCompleted == true)
 							{
 								device = Guide.EndShowStorageDeviceSelector(result);
 
 								try
 								{
-									gamer = Gamer.SignedInGamers[(PlayerIndex)i];
+									gamer = Gamer.SignedInGamers[(PlayerIndex)result.AsyncState];
 
 									if (device.IsConnected == true && gamer != null)
 									{
@@ -582,15 +582,15 @@ namespace Lodestar1000
 
 										if (Guide.IsTrialMode == false)
 										{
-											pauseMenuButtons[1].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
-											pauseMenuButtons[2].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
+											pauseMenuButtons[2].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
+											pauseMenuButtons[3].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
 										}
 										else
 										{
 											if (Guide.IsTrialMode == true)
 											{
-												pauseMenuButtons_Trial[1].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
-												pauseMenuButtons_Trial[2].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
+												pauseMenuButtons_Trial[2].UpdateAudioInput(ref musicVolume, musicCategory, myGamePadStates[0, i]);
+												pauseMenuButtons_Trial[3].UpdateAudioInput(ref soundVolume, soundCategory, myGamePadStates[0, i]);
 											}
 										}
 
@@ -819,6 +819,7 @@ namespace Lodestar1000
 						}
 						else if (currentBackgroundSound.IsPaused)
 						{
+							currentBackgroundSound.Stop(AudioStopOptions.Immediate);
 							currentBackgroundSound = backgroundSounds.GetCue(menuSong);
 							currentBackgroundSound.Play();
 						}
@@ -1174,6 +1175,7 @@ namespace Lodestar1000
 							currentBackgroundSound.Pause();
 
 							audio.SetGlobalVariable(inGameTracks[trackIndex], 1.0f);
+							currentBackgroundSound.Stop(AudioStopOptions.Immediate);
 							currentBackgroundSound = backgroundSounds.GetCue(gameSong);
 							currentBackgroundSound.Play();
 						}
@@ -1707,6 +1709,7 @@ namespace Lodestar1000
 						// The lost song starts only if the game song was paused beforehand.
 						if (currentBackgroundSound.IsPaused)
 						{
+							currentBackgroundSound.Stop(AudioStopOptions.Immediate);
 							currentBackgroundSound = backgroundSounds.GetCue(lostSong);
 							currentBackgroundSound.Play();
 							controllerSounds.PlayCue("vo_gameover");
@@ -1838,6 +1841,7 @@ namespace Lodestar1000
 
 						if (currentBackgroundSound.IsPaused)
 						{
+							currentBackgroundSound.Stop(AudioStopOptions.Immediate);
 							currentBackgroundSound = backgroundSounds.GetCue(freeSong);
 							currentBackgroundSound.Play();
 						}
@@ -2014,6 +2018,7 @@ namespace Lodestar1000
 
 						if (currentBackgroundSound.IsPaused)
 						{
+							currentBackgroundSound.Stop(AudioStopOptions.Immediate);
 							currentBackgroundSound = backgroundSounds.GetCue(menuSong);
 							currentBackgroundSound.Play();
 						}
@@ -2254,6 +2259,7 @@ namespace Lodestar1000
 
 						if (currentBackgroundSound.IsPaused)
 						{
+							currentBackgroundSound.Stop(AudioStopOptions.Immediate);
 							currentBackgroundSound = backgroundSounds.GetCue(creditSong);
 							currentBackgroundSound.Play();
 						}

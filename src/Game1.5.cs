@@ -43,10 +43,9 @@ namespace Lodestar1000
                 // compare the high score to all of the scores in list to see if it fits in the top ten
                 for (int i = 0; i < data.Count; i++)
                 {
-                    // The comparison uses the full list length, but the stored score is Count - 1,
-                    // so a round with the same stored score as an entry can still be placed above
-                    // it.
-                    if (simonsList.Count > data.Score[i])
+                    // The stored score is Count - 1; a round with the same score as an entry is
+                    // placed below it.
+                    if (simonsList.Count - 1 > data.Score[i])
                     {
                         scoreToSave = i;
                         break;
@@ -686,6 +685,9 @@ namespace Lodestar1000
                     playercounter = 0;
                     currentBackgroundSound.Pause();
 
+                    blipping = false;
+                    beginLevelUp = false;
+
                     if (IOOperationException)
                     {
                         // save previous state to keep track of what to do
@@ -696,7 +698,6 @@ namespace Lodestar1000
                         state = GameState.GameLost;
                 }
 
-                // This runs even after a loss above and can then overwrite the GameLost state.
                 if (blipping == false && beginLevelUp == false && playercounter == simonsList.Count)
                 {
                     movesString = playercounter.ToString();

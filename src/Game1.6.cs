@@ -233,10 +233,10 @@ namespace Lodestar1000
                 // overlap.
                 DrawRobot();
 
-                // This loop runs from index 15 down to 1, so index 0 is never drawn in this state
-                // and higher indices are painted first, under lower ones. Other states draw 0
-                // through 15 in ascending order. simonArray must hold at least 16 entries.
-                for (int i = 15; i > 0; i--)
+                // This loop runs from index 15 down to 0, so higher indices are painted first,
+                // under lower ones. Other states draw 0 through 15 in ascending order.
+                // simonArray must hold at least 16 entries.
+                for (int i = 15; i >= 0; i--)
                 {
                     // Every button texture is stretched to the same controllerPanel rectangle, so
                     // the buttons are full-panel overlays that stack. Draw order decides which one

@@ -81,12 +81,12 @@ namespace Lodestar1000
 			}
 			catch (InvalidOperationException)
 			{
-				// Only InvalidOperationException is reported to the caller. Any other exception is
-				// silently ignored, and userData is left unchanged.
+				// Any failure is reported to the caller, and userData is left unchanged.
 				IOOperationException = true;
 			}
 			catch (Exception)
 			{
+				IOOperationException = true;
 			}
 		}
 

@@ -90,9 +90,6 @@ namespace Lodestar1000
 			{
 				//Do something did not get saved
 				IOOperationException = true;
-				// Any other failure also replaces the caller's table with five empty slots. Null
-				// names and zero scores follow from this.
-				data = new HighScoreData(5);
 			}
 		}
 
@@ -183,10 +180,10 @@ namespace Lodestar1000
 			}
 			catch (Exception)
 			{
-
+				IOOperationException = true;
 			}
-			// If some other exception occurs, data is returned as it stood before the failure.
-			// That is either the caller's value or the defaults set above.
+			// If some other exception occurs, the flag is set and data is returned as it stood
+			// before the failure. That is either the caller's value or the defaults set above.
 			return data;
 		}
 

@@ -23,8 +23,8 @@ namespace Lodestar1000
 			this.rectangle = loadedRectangle;
 			this.positionX = loadedRectangle.X;
 			this.positionY = loadedRectangle.Y;
-			this.color = new Color(Color.White, alpha);
 			alpha = 225;
+			this.color = new Color(Color.White, alpha);
 		} // End LevelUp
 
 		/// <summary>

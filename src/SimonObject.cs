@@ -474,10 +474,10 @@ namespace Lodestar1000
 
 		public void FlipFramesFastReturn(params Texture2D[] robotTextures)
 		{
+			texture = robotTextures[textureIndex];
 			if (textureIndex > 0)
 			{
 				frameCounter += 1;
-				texture = robotTextures[textureIndex];
 				if (frameCounter == fastFlipSpeed)
 				{
 					frameCounter = 0;

@@ -136,7 +136,11 @@ namespace Lodestar1000.Tests
             return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(target);
         }
 
-        public string State { get { return Get<Game1.GameState>("state").ToString(); } }
+        public string State
+        {
+            get { return Get<Game1.GameState>("state").ToString(); }
+            set { Game.GetType().GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Game, Enum.Parse<Game1.GameState>(value)); }
+        }
 
         /// <summary>
         /// Waits until the condition holds; fails after the given number of frames.

@@ -23,6 +23,7 @@ namespace Lodestar1000.Tests
             Assert.Equal(0, RunGame(nameof(Scripts.TitleToMenu), root));
             Assert.Contains("<string>SecretLettuce</string>", Saved("highscores.lst"));
             Assert.Contains("<IsFreeModeLocked>true</IsFreeModeLocked>", Saved("gamedata.lst"));
+            Assert.Equal(0, RunGame(nameof(Scripts.StorageWarningPlaysWithoutSaving), NewStorage()));
         }
 
         [Fact]

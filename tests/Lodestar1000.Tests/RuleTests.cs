@@ -42,7 +42,8 @@ namespace Lodestar1000.Tests
             Assert.Equal("John", user.PlayerName);
             Assert.True(user.IsFreeModeLocked);
             Assert.Equal(1.0f, user.MusicVolumeSetting);
-            user.MusicVolumeSetting = 0.25f;
+            // Both saves are shorter than the files they replace.
+            user.MusicVolumeSetting = 0.0f;
             user.IsFreeModeLocked = false;
             user.PlayerName = "B";
             GameData.SaveGameUserData(ref failed, ref user, "gamedata.lst", device);
@@ -74,7 +75,7 @@ namespace Lodestar1000.Tests
         }
 
         [Fact]
-        public void UnwritableContainerFailsEachCallItsOwnWay()
+        public void UnwritableContainerFlagsEachCallAndKeepsTheScores()
         {
             // A file where the container's folder should be: the folder cannot be made.
             File.WriteAllText(Container(root), "");
@@ -83,17 +84,17 @@ namespace Lodestar1000.Tests
             data.Score[0] = 9;
             GameScore.SaveHighScores(ref failed, ref data, "highscores.lst", device);
             Assert.True(failed);
-            Assert.Equal(new int[5], data.Score);
+            Assert.Equal(new[] { 9, 0, 0 }, data.Score);
 
             failed = false;
-            data.Score[0] = 9;
             data = GameScore.LoadHighScores(ref failed, ref data, "highscores.lst", device);
-            Assert.False(failed);
+            Assert.True(failed);
             Assert.Equal(9, data.Score[0]);
 
+            failed = false;
             var user = new GameData.GameUserData(0.5f);
             GameData.SaveGameUserData(ref failed, ref user, "gamedata.lst", device);
-            Assert.False(failed);
+            Assert.True(failed);
             user = GameData.LoadGameUserData(ref failed, ref user, "gamedata.lst", device);
             Assert.True(failed);
             Assert.Equal(1.0f, user.SoundVolumeSetting);

@@ -69,6 +69,21 @@ namespace Lodestar1000.Tests
             Assert.Equal(5, h.Sequence.Count);
         }
 
+        /// <summary>
+        /// From the warning shown when no storage device is chosen, the second choice plays on
+        /// without saving.
+        /// </summary>
+        public static IEnumerable<object> StorageWarningPlaysWithoutSaving(GameHarness h)
+        {
+            yield return null;
+            h.State = "StorageSelectionWarning";
+            foreach (var step in Down(2)) yield return step;
+            Assert.Equal(1, h.Get<int>("myCurrentIndex"));
+            foreach (var step in Press("A")) yield return step;
+            Assert.Equal("MenuScreen", h.State);
+            Assert.Null(h.Get<object>("device"));
+        }
+
         public static IEnumerable<object> PauseMenu(GameHarness h)
         {
             foreach (var step in h.ToMenu()) yield return step;
