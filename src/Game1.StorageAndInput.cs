@@ -860,13 +860,12 @@ namespace Lodestar1000
         /// </summary>
         bool IsAcceptablePad(int index)
         {
-            bool result;
-            result = false;
+            bool result = false;
 
             if (myGamePadStates[0, index].IsConnected)
             {
                 // The loop index is cast straight to PlayerIndex, so index must be in 0..3.
-                GamePadCapabilities capabilities = GamePad.GetCapabilities(((PlayerIndex)index));
+                GamePadCapabilities capabilities = GamePad.GetCapabilities((PlayerIndex)index);
 
                 if (capabilities.GamePadType != GamePadType.Guitar && capabilities.GamePadType != GamePadType.AlternateGuitar)
                 {

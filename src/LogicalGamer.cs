@@ -22,9 +22,7 @@ namespace Lodestar1000
 		public static PlayerIndex GetPlayerIndex(LogicalGamerIndex index)
 		{
 			// The enum value is used directly as an array index, so it must be between 0 and 3.
-			int i = (int)index;
-
-			return playerIndices[i];
+			return playerIndices[(int)index];
 		}
 
 		/// <summary>
@@ -33,9 +31,7 @@ namespace Lodestar1000
 		/// </summary>
 		public static void SetPlayerIndex(LogicalGamerIndex gamerIndex, PlayerIndex playerIndex)
 		{
-			int i = (int)gamerIndex;
-
-			playerIndices[i] = playerIndex;
+			playerIndices[(int)gamerIndex] = playerIndex;
 		}
 	}
 }

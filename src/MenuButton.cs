@@ -173,11 +173,7 @@ namespace Lodestar1000
         {
             // The cast truncates rather than rounds. A float such as 0.9999 shows as "99%", and
             // the maximum of 2.0 shows as "200%".
-            float temp = myVolume*100;
-
-            int newTemp = (int)temp;
-
-            volumeString = string.Format("{0}%", newTemp.ToString());
+            volumeString = string.Format("{0}%", (int)(myVolume * 100));
         }
     }
 }

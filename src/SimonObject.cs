@@ -217,7 +217,7 @@ namespace Lodestar1000
 			{
 				if (!isWaved && startIndex > 0) // Ascension
 				{
-					if (frameCounter == (int)slowFlipSpeed)
+					if (frameCounter == slowFlipSpeed)
 					{
 						frameCounter = 0;
 						startIndex--;
