@@ -153,18 +153,18 @@ namespace Lodestar1000
 				}
 
 				// Open the file ...
-				FileStream fileOut = File.Open(filePath, FileMode.Open, FileAccess.Read);
+				FileStream fileIn = File.Open(filePath, FileMode.Open, FileAccess.Read);
 				try
 				{
 					// Read the data from the file
 					XmlSerializer serializer2 = new XmlSerializer(typeof(HighScoreData));
 					// The Count field and the array lengths come from the file as stored. They are
 					// not checked against 5.
-					data = (HighScoreData)serializer2.Deserialize(fileOut);
+					data = (HighScoreData)serializer2.Deserialize(fileIn);
 				}
 				finally
 				{
-					fileOut.Close();
+					fileIn.Close();
 
 					// dispose of thet container because StorageContainers cache their
 					// writes.  This is for performance
