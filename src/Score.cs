@@ -9,11 +9,11 @@ namespace Lodestar1000
     /// </summary>
     class Score
     {
-        public Microsoft.Xna.Framework.Rectangle upperLeftRectangle;
-        public Microsoft.Xna.Framework.Rectangle upperMiddleRectangle;
-        public Microsoft.Xna.Framework.Rectangle upperRightRectangle;
-        public Microsoft.Xna.Framework.Rectangle lowerLeftRectangle;
-        public Microsoft.Xna.Framework.Rectangle lowerRightRectangle;
+        public Rectangle upperLeftRectangle;
+        public Rectangle upperMiddleRectangle;
+        public Rectangle upperRightRectangle;
+        public Rectangle lowerLeftRectangle;
+        public Rectangle lowerRightRectangle;
         public Vector2 highScreenLeftVector;
         public Vector2 highScreenMiddleVector;
         public Vector2 highScreenRightVector;
@@ -22,9 +22,9 @@ namespace Lodestar1000
         public Texture2D texture;
 
         public string roundString;
-        public Score(Microsoft.Xna.Framework.Graphics.Texture2D loadedtexture, Microsoft.Xna.Framework.Graphics.Texture2D referenceTexture, Microsoft.Xna.Framework.Rectangle referenceRectangle, int viewPortHeight, int viewPortWidth, int xOffset, int yOffset)
+        public Score(Texture2D loadedTexture, Texture2D referenceTexture, Rectangle referenceRectangle, int viewPortHeight, int viewPortWidth, int xOffset, int yOffset)
         {
-            texture = loadedtexture;
+            texture = loadedTexture;
 
             // Scales the panel width by the reference rectangle's width over the reference
             // texture's width; for example 800 * 200 / 1600 gives 100 pixels. Multiplying before
@@ -38,17 +38,17 @@ namespace Lodestar1000
 
             int fontHorizontalCenterAbs = 15;
 
-            upperLeftRectangle = new Microsoft.Xna.Framework.Rectangle(xOffset + xOffsetAbs, yOffset + yOffsetAbs, rectangleWidth, rectangleHeight);
+            upperLeftRectangle = new Rectangle(xOffset + xOffsetAbs, yOffset + yOffsetAbs, rectangleWidth, rectangleHeight);
             // The middle panel sits at 30% of the reference width, measured from zero rather than
             // from the reference rectangle's left edge, and ignores both offsets.
-            upperMiddleRectangle = new Microsoft.Xna.Framework.Rectangle(((referenceRectangle.Width * 30) / 100),
+            upperMiddleRectangle = new Rectangle(((referenceRectangle.Width * 30) / 100),
                                                             referenceRectangle.Top,
                                                             rectangleWidth, rectangleHeight);
-            upperRightRectangle = new Microsoft.Xna.Framework.Rectangle(referenceRectangle.Right - xOffsetAbs - rectangleWidth - xOffset, yOffset + yOffsetAbs, rectangleWidth, rectangleHeight);
+            upperRightRectangle = new Rectangle(referenceRectangle.Right - xOffsetAbs - rectangleWidth - xOffset, yOffset + yOffsetAbs, rectangleWidth, rectangleHeight);
             // Both lower panels sit two panel heights above the reference bottom and 5% of its
             // width in from their side.
-            lowerLeftRectangle = new Microsoft.Xna.Framework.Rectangle((referenceRectangle.Width * 5) / 100, referenceRectangle.Bottom - (2 * rectangleHeight), rectangleWidth, rectangleHeight);
-            lowerRightRectangle = new Microsoft.Xna.Framework.Rectangle(referenceRectangle.Right - rectangleWidth - ((referenceRectangle.Width * 5) / 100), referenceRectangle.Bottom - (2 * rectangleHeight), rectangleWidth, rectangleHeight);
+            lowerLeftRectangle = new Rectangle((referenceRectangle.Width * 5) / 100, referenceRectangle.Bottom - (2 * rectangleHeight), rectangleWidth, rectangleHeight);
+            lowerRightRectangle = new Rectangle(referenceRectangle.Right - rectangleWidth - ((referenceRectangle.Width * 5) / 100), referenceRectangle.Bottom - (2 * rectangleHeight), rectangleWidth, rectangleHeight);
             
             highScreenLeftVector = new Vector2(upperLeftRectangle.Center.X - fontHorizontalCenterAbs, upperLeftRectangle.Center.Y);
             highScreenMiddleVector = new Vector2(upperMiddleRectangle.Left, upperMiddleRectangle.Center.Y);
