@@ -94,7 +94,7 @@ namespace Lodestar1000
             settingsMenuButtons[1].volumeStringPosition = new Vector2(settingsMenuButtons[1].rectangle.Right - (settingsMenuButtons[1].rectangle.Right * 22 / 100), settingsMenuButtons[1].rectangle.Top + (settingsMenuButtons[1].rectangle.Height * 10 / 100));
 
             resetConfirmation = new DialogBox(Content.Load<Texture2D>(@"DialogBoxes/resetscoresuccess"),
-                settingsBox.rectangle, settingsBox.texture.Width, 100);
+                settingsBox.rectangle, settingsBox.texture.Width, maximumRectangleSize);
      
             pauseBox = new DialogBox(Content.Load<Texture2D>(@"DialogBoxes/options_background_paused"),
                 menuRectangle, menuBackground.Width, maximumRectangleSize);
